@@ -1,0 +1,26 @@
+using UnityEngine;
+using Assets.Scripts;
+using Assets.Scripts.Behaviours;
+
+namespace Assets.Scripts.Levels.Blueprint
+{
+    public class BlueprintLevel7Controller : LevelController
+    {
+
+
+        /// <summary>
+        /// Only Region1 reacts; entering it switches Tesla1 on.
+        /// </summary>
+        public override void HandleRegionEnter(string regionName, GameObject obj)
+        {
+            if (regionName == "Region1")
+            {
+                GameObject obj2 = GameObject.Find("Tesla1");
+                var tesla = obj2.GetComponent<TeslaEmitterBehaviour>();
+                tesla.Activate();
+
+            }
+
+        }
+    }
+}

@@ -1,0 +1,35 @@
+using UnityEngine;
+using Assets.Scripts;
+using Assets.Scripts.Behaviours;
+
+namespace Assets.Scripts.Levels.Hardcore
+{
+    public class HardcoreLevel16Controller : LevelController
+    {
+        public override void HandleRegionEnter(string regionName, GameObject obj)
+        {
+            // Two separate regions: one starts circle 1, the other starts circles 2 and 3
+            // together.
+            if (regionName == "ActivateMovingCircle1")
+            {
+                GameObject obj2 = GameObject.Find("MovingCircle1");
+
+                var circle = obj2.GetComponent<MovingCircleBehaviour>();
+                circle.IsActive = true;
+            }
+
+            if (regionName == "ActivateMovingcircles_2_3")
+            {
+                GameObject obj2 = GameObject.Find("MovingCircle2");
+
+                var circle = obj2.GetComponent<MovingCircleBehaviour>();
+                circle.IsActive = true;
+
+                GameObject obj3 = GameObject.Find("MovingCircle3");
+
+                var circle3 = obj3.GetComponent<MovingCircleBehaviour>();
+                circle3.IsActive = true;
+            }
+        }
+    }
+}
