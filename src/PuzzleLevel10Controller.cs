@@ -213,9 +213,9 @@ public class PuzzleLevel10Controller : LevelController
             _timer2.Update();
             if (_timer2.IsFinished)
             {
-                GameObject.Find("Seeker1").GetComponent<SeekerBehaviour>().StartFollow();
-                GameObject.Find("Seeker2").GetComponent<SeekerBehaviour>().StartFollow();
-                GameObject.Find("Seeker3").GetComponent<SeekerBehaviour>().StartFollow();
+                GameObject.Find("Seeker1").GetComponent<FollowBehaviour>().StartFollow();
+                GameObject.Find("Seeker2").GetComponent<FollowBehaviour>().StartFollow();
+                GameObject.Find("Seeker3").GetComponent<FollowBehaviour>().StartFollow();
             }
         }
 
@@ -224,9 +224,9 @@ public class PuzzleLevel10Controller : LevelController
             _timer3.Update();
             if (_timer3.IsFinished)
             {
-                GameObject.Find("Seeker4").GetComponent<SeekerBehaviour>().StartFollow();
-                GameObject.Find("Seeker5").GetComponent<SeekerBehaviour>().StartFollow();
-                GameObject.Find("Seeker6").GetComponent<SeekerBehaviour>().StartFollow();
+                GameObject.Find("Seeker4").GetComponent<FollowBehaviour>().StartFollow();
+                GameObject.Find("Seeker5").GetComponent<FollowBehaviour>().StartFollow();
+                GameObject.Find("Seeker6").GetComponent<FollowBehaviour>().StartFollow();
             }
         }
 

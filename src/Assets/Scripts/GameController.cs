@@ -53,10 +53,10 @@ namespace Assets.Scripts
             // The music player is found by name, so an existing one from an earlier scene is
             // reused, and audio setup runs only when it is created.
             _spawnedMusicPlayer = GameObject.Find("MusicPlayer");
-            if (_spawnedMusicPlayer == null)
+            if (_spawnedMusicPlayer != null)
+                _musicSource = _spawnedMusicPlayer.GetComponent<AudioSource>();
+            else
             {
-                // If the player already existed, _musicSource stays null here, so PlayMusic or
-                // PauseMusic would throw.
                 _spawnedMusicPlayer = (GameObject)Instantiate(MusicPlayer);
                 _spawnedMusicPlayer.name = "MusicPlayer";
                 _musicSource = _spawnedMusicPlayer.GetComponent<AudioSource>();

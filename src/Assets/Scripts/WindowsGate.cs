@@ -1,5 +1,11 @@
 namespace Assets.Scripts
 {
+    public delegate void UpdateProgressHandler(int completedLevels, int totalLevels, int gears, int completedAchievements, int totalAchievements);
+    public delegate void WindowsNotificationHandler();
+    public delegate void WindowsPurchaseHandler(string product);
+    public delegate void WindowsPurchaseRequestHandler(int code, out bool success);
+    public delegate void WindowsPurchaseResultHandler(int code);
+
     /// <summary>
     /// Static events that link the game to the host platform. With no subscriber, each Raise method
     /// does nothing.

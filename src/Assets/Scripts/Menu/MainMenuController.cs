@@ -298,7 +298,7 @@ namespace Assets.Scripts.Menu
             var popupBehaviour = popup.GetComponent<BundlePopupBehaviour>();
             if (SaveData.IsWorldUnlocked(popupBehaviour.World))
             {
-                var ach = AchievementPopupCanvasButton.GetComponent<AchievementUnlockedCloseButtonBehaviuor>();
+                var ach = AchievementPopupCanvasButton.GetComponent<AchievementPopup>();
                 if (popupBehaviour.World == World.HardCore)
                 {
                     // Input stays off while the achievement popup shows; its close handler then
@@ -408,14 +408,14 @@ namespace Assets.Scripts.Menu
             // Heights of 1 or less are not sent, so an unplayed arcade mode posts no score.
             if (maxHeight > 1)
             {
-                Social.ReportScore(Convert.ToInt64(maxHeight), GameGlobals.Leaderboard, scoreOk => { });
+                Social.ReportScore(Convert.ToInt64(maxHeight), GameGlobals.HighScoreKey, scoreOk => { });
             }
         }
 
         private static void SyncScoreAndShow()
         {
             SyncHighScore();
-            ((GooglePlayGames.PlayGamesPlatform)Social.Active).ShowLeaderboardUI(GameGlobals.Leaderboard);
+            ((GooglePlayGames.PlayGamesPlatform)Social.Active).ShowLeaderboardUI(GameGlobals.HighScoreKey);
         }
 
         private static void HandleHighScore()
@@ -699,7 +699,8 @@ namespace Assets.Scripts.Menu
                         }
                     }
                     IsInputEnabled = false;
-                    AchievementPopupCanvasButton.GetComponent<AchievementUnlockedCloseButtonBehaviuor>().Show(achivements);
+                    AchievementPopupCanvasButton.GetComponent<AchievementPopup>().AfterPopupClosed(() => IsInputEnabled = true);
+                    AchievementPopupCanvasButton.GetComponent<AchievementPopup>().Show(achivements);
                 }
                 Destroy(CompletedLevelData.Instance);
                 CompletedLevelData.Instance = null;

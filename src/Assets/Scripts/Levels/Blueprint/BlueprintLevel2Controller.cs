@@ -1,4 +1,3 @@
-using Tapjoy;
 using UnityEngine;
 using Assets.Scripts;
 using Assets.Scripts.Behaviours;

@@ -1,0 +1,8 @@
+namespace Assets.Scripts.Behaviours
+{
+    public enum GridState
+    {
+        Idle,
+        Moving
+    }
+}
