@@ -1,0 +1,179 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using Assets.Scripts;
+using Assets.Scripts.Behaviours;
+using UnityEngine;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
+
+namespace Host
+{
+    /// <summary>
+    /// Starts the game at the menu, then plays a player's typed commands, one a line, and prints
+    /// what the player sees after each.
+    /// </summary>
+    public static class Program
+    {
+        /// <summary>
+        /// Seconds of frames run after a command.
+        /// </summary>
+        private const float CommandTime = 0.1f;
+
+        private static int _urlsShown;
+
+        public static void Main()
+        {
+            Engine.PlayerPrefsFile = Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.txt");
+            Scenes.Register();
+            Wiring.Connect(Console.Out);
+            Engine.LoadScene("Menu");
+            Engine.Wait(1);
+            Show(Console.Out);
+
+            string line;
+            while (!Engine.QuitRequested && (line = Console.ReadLine()) != null && line.Trim() != "quit")
+            {
+                try
+                {
+                    Run(line.Trim());
+                }
+                catch (Exception e)
+                {
+                    Console.WriteLine("error: " + e.Message);
+                }
+                Show(Console.Out);
+            }
+            if (Engine.QuitRequested)
+                Console.WriteLine("the game quit");
+        }
+
+        /// <summary>
+        /// click NAME, send NAME METHOD, gui TEXT, key KEY, move -1|0|1, jump, touch|leave|land|fall
+        /// NAME, wait SECONDS, show.
+        /// </summary>
+        public static void Run(string command)
+        {
+            var parts = command.Split(new[] { ' ' }, 2);
+            var argument = parts.Length > 1 ? parts[1] : "";
+            switch (parts[0])
+            {
+                case "click":
+                    Engine.Send(Find(argument), "OnMouseDown");
+                    break;
+                case "send":
+                    var target = argument.Split(' ');
+                    Find(target[0]).SendMessage(target[1]);
+                    break;
+                case "gui":
+                    Engine.ClickGui(argument);
+                    break;
+                case "key":
+                    Engine.PressKey(argument);
+                    break;
+                case "move":
+                    Engine.SetAxis("Horizontal", float.Parse(argument, CultureInfo.InvariantCulture));
+                    break;
+                case "jump":
+                    Engine.PressButton("Jump");
+                    break;
+                case "touch":
+                    Engine.Contact(PlayerBehaviour.Player.gameObject, Find(argument), "OnTriggerEnter2D");
+                    break;
+                case "leave":
+                    Engine.Contact(PlayerBehaviour.Player.gameObject, Find(argument), "OnTriggerExit2D");
+                    break;
+                case "land":
+                    Engine.Contact(PlayerBehaviour.Player.gameObject, Find(argument), "OnCollisionEnter2D");
+                    break;
+                case "fall":
+                    Engine.Contact(PlayerBehaviour.Player.gameObject, Find(argument), "OnCollisionExit2D");
+                    break;
+                case "wait":
+                    Engine.Wait(float.Parse(argument, CultureInfo.InvariantCulture));
+                    return;
+                case "show":
+                    return;
+                default:
+                    throw new ArgumentException("unknown command '" + parts[0] + "'");
+            }
+            Engine.Wait(CommandTime);
+        }
+
+        /// <summary>
+        /// An active object by name, else by the text or sprite it shows; one in view first.
+        /// </summary>
+        public static GameObject Find(string label)
+        {
+            var all = Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).ToList();
+            var matches = all.Where(go => go.name == label).ToList();
+            if (matches.Count == 0)
+                matches = all.Where(go => Shown(go) == label).ToList();
+            var found = matches.OrderBy(go => InView(go) ? 0 : 1).FirstOrDefault();
+            if (found == null)
+                throw new ArgumentException("nothing named '" + label + "'");
+            return found;
+        }
+
+        public static void Show(TextWriter output)
+        {
+            var camera = CameraController.Instance;
+            var header = "[" + Application.loadedLevelName + "] camera " + camera.transform.position.ToVector2();
+            if (GameController.Instance != null && !GameController.Instance.IsInputEnabled)
+                header += ", input off";
+            if (Time.timeScale == 0)
+                header += ", paused";
+            var music = GameObject.Find("MusicPlayer");
+            header += AudioListener.pause ? " | sound off" : " | sound " + Mathf.FloorToInt(AudioListener.volume * 100 + 0.5f) + "%";
+            header += music != null && music.GetComponent<AudioSource>().isPlaying ? ", music playing" : ", no music";
+            output.WriteLine(header);
+
+            var inView = Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Where(InView).ToList();
+            var buttons = inView.Where(Clickable).ToList();
+            var texts = inView.Where(go => go.GetComponent<TextMesh>() != null && !buttons.Contains(go) && !buttons.Contains(go.transform.parent == null ? null : go.transform.parent.gameObject))
+                .Select(go => go.GetComponent<TextMesh>().text).Where(text => !string.IsNullOrEmpty(text));
+            output.WriteLine("  texts: " + string.Join(" | ", texts));
+            output.WriteLine("  buttons: " + string.Join(", ", buttons.Select(go =>
+                go.name.EndsWith("(Clone)") ? Shown(go) : Shown(go) == null || Shown(go) == go.name ? go.name : go.name + " \"" + Shown(go) + "\"")));
+            foreach (var text in Object.FindObjectsOfType<Text>().Where(t => !string.IsNullOrEmpty(t.text)))
+                output.WriteLine("  ui " + text.name + ": " + text.text);
+            if (PlayerBehaviour.Player != null)
+            {
+                var player = PlayerBehaviour.Player;
+                output.WriteLine("  player at {0}, velocity {1}{2}", player.transform.position.ToVector2(),
+                    player.GetComponent<Rigidbody2D>().velocity, player.IsInAir ? ", in the air" : "");
+            }
+            foreach (var line in Engine.GuiLines)
+                output.WriteLine("  gui " + line);
+            foreach (var url in Engine.OpenedUrls.Skip(_urlsShown))
+                output.WriteLine("  opened " + url);
+            _urlsShown = Engine.OpenedUrls.Count;
+        }
+
+        /// <summary>
+        /// What the object shows: its text, or else its sprite's name.
+        /// </summary>
+        private static string Shown(GameObject go)
+        {
+            var text = go.GetComponentInChildren<TextMesh>();
+            if (text != null && !string.IsNullOrEmpty(text.text))
+                return text.text;
+            var sprite = go.GetComponent<SpriteRenderer>();
+            return sprite != null && sprite.sprite != null ? sprite.sprite.name : null;
+        }
+
+        private static bool Clickable(GameObject go)
+        {
+            var collider = go.GetComponent<Collider2D>();
+            return collider != null && collider.enabled && go.GetComponent<MonoBehaviour>() != null;
+        }
+
+        private static bool InView(GameObject go)
+        {
+            var camera = CameraController.Instance.GetComponent<Camera>();
+            var offset = go.transform.position - camera.transform.position;
+            return Mathf.Abs(offset.x) <= camera.orthographicSize * camera.aspect && Mathf.Abs(offset.y) <= camera.orthographicSize;
+        }
+    }
+}
