@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Assets.Scripts;
 using Assets.Scripts.Behaviours;
 using UnityEngine;
@@ -60,7 +61,10 @@ namespace Host
             switch (parts[0])
             {
                 case "click":
-                    Engine.Send(Find(argument), "OnMouseDown");
+                    var clicked = Find(argument);
+                    if (!InView(clicked))
+                        throw new ArgumentException("'" + argument + "' is not in view");
+                    Engine.Send(clicked, "OnMouseDown");
                     break;
                 case "send":
                     var target = argument.Split(' ');
@@ -102,7 +106,8 @@ namespace Host
         }
 
         /// <summary>
-        /// An active object by name, else by the text or sprite it shows; one in view first.
+        /// An active object by name, else by the text or sprite it shows; one in view first, then a
+        /// clickable one.
         /// </summary>
         public static GameObject Find(string label)
         {
@@ -110,7 +115,7 @@ namespace Host
             var matches = all.Where(go => go.name == label).ToList();
             if (matches.Count == 0)
                 matches = all.Where(go => Shown(go) == label).ToList();
-            var found = matches.OrderBy(go => InView(go) ? 0 : 1).FirstOrDefault();
+            var found = matches.OrderBy(go => InView(go) ? 0 : 1).ThenBy(go => Clickable(go) ? 0 : 1).FirstOrDefault();
             if (found == null)
                 throw new ArgumentException("nothing named '" + label + "'");
             return found;
@@ -135,9 +140,15 @@ namespace Host
                 .Select(go => go.GetComponent<TextMesh>().text).Where(text => !string.IsNullOrEmpty(text));
             output.WriteLine("  texts: " + string.Join(" | ", texts));
             output.WriteLine("  buttons: " + string.Join(", ", buttons.Select(go =>
-                go.name.EndsWith("(Clone)") ? Shown(go) : Shown(go) == null || Shown(go) == go.name ? go.name : go.name + " \"" + Shown(go) + "\"")));
+                (go.name.EndsWith("(Clone)") ? Shown(go) : Shown(go) == null || Shown(go) == go.name ? go.name : go.name + " \"" + Shown(go) + "\"")
+                + (go.GetComponent<SpriteRenderer>() != null && go.GetComponent<SpriteRenderer>().color.a < 1 ? " (faded)" : ""))));
+            var sprites = inView.Where(go => !buttons.Contains(go)).Select(go => go.GetComponent<SpriteRenderer>())
+                .Where(r => r != null && r.enabled && r.sprite != null);
+            output.WriteLine("  sprites: " + string.Join(", ", sprites.Select(r => r.sprite.name + (r.color.a < 1 ? " (faded)" : ""))));
             foreach (var text in Object.FindObjectsOfType<Text>().Where(t => !string.IsNullOrEmpty(t.text)))
                 output.WriteLine("  ui " + text.name + ": " + text.text);
+            foreach (var image in Object.FindObjectsOfType<Image>().Where(i => i.sprite != null))
+                output.WriteLine("  ui " + image.name + ": [" + image.sprite.name + "]");
             if (PlayerBehaviour.Player != null)
             {
                 var player = PlayerBehaviour.Player;
@@ -166,7 +177,8 @@ namespace Host
         private static bool Clickable(GameObject go)
         {
             var collider = go.GetComponent<Collider2D>();
-            return collider != null && collider.enabled && go.GetComponent<MonoBehaviour>() != null;
+            return collider != null && collider.enabled
+                && go.GetComponents<MonoBehaviour>().Any(script => script.GetType().GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null);
         }
 
         private static bool InView(GameObject go)

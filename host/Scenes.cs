@@ -18,17 +18,28 @@ namespace Host
         public static void Register()
         {
             Engine.RegisterScene("Menu", BuildMenu);
+            Engine.RegisterScene("LoadingScreen", BuildLoadingScreen);
+            foreach (var world in new[] { World.Core, World.HardCore, World.Puzzle, World.Blueprint })
+            {
+                for (int level = 1; level <= GameGlobals.GetLevelCount(world); level++)
+                    Engine.RegisterScene(world + "_" + level, BuildPlainLevel);
+            }
+            Engine.RegisterScene("Arcade", BuildArcade);
         }
 
+        /// <summary>
+        /// The menu's screens lie around the main one; the controller sits on the camera, whose
+        /// position it moves from.
+        /// </summary>
         private static void BuildMenu()
         {
             var skin = new GUISkin();
-            GameCamera<CameraController>();
+            var camera = GameCamera<CameraController>();
             var impact = Engine.Prefab("ImpactEffect");
             impact.AddComponent<SpriteRenderer>();
             impact.AddComponent<ImpactEffectBehaviour>();
 
-            var menu = Make("MenuController").AddComponent<MainMenuController>();
+            var menu = camera.AddComponent<MainMenuController>();
             menu.Music = new AudioClip { name = "MenuTheme" };
             menu.MusicPlayer = MusicPlayer();
             menu.ClickSound = new AudioClip { name = "Click" };
@@ -134,6 +145,85 @@ namespace Host
         }
 
         /// <summary>
+        /// The controller lays the trap icons out on the camera, in front of it.
+        /// </summary>
+        private static void BuildLoadingScreen()
+        {
+            var camera = GameCamera<CameraController>();
+            var icon = Engine.Prefab("TrapIcon");
+            icon.AddComponent<SpriteRenderer>();
+            var loading = camera.AddComponent<LoadingScreenController>();
+            loading.TrapIcon = icon;
+            loading.MusicPlayer = MusicPlayer();
+            loading.Music = new AudioClip { name = "MenuTheme" };
+            Label("LevelLabel", 0, 3, "").GetComponent<TextMesh>().color = new Color(0, 0, 0);
+            Make("B_Background").AddComponent<MeshRenderer>().enabled = false;
+            Make("Loading", 0, -4).AddComponent<SpriteRenderer>().sprite = new Sprite { name = "Loading" };
+            var white = Make("Loading_w", 0, -4).AddComponent<SpriteRenderer>();
+            white.sprite = new Sprite { name = "Loading_w" };
+            white.enabled = false;
+        }
+
+        /// <summary>
+        /// A plain level: the player on the ground, a gear, a saw and the level end to the right.
+        /// </summary>
+        private static void BuildPlainLevel()
+        {
+            BuildLevel<CameraController>();
+            Trigger("Gear", 6, 2).tag = "Gear";
+            Trigger("Saw", 10, 0).layer = LayerMask.NameToLayer("Deadly");
+            Trigger("LevelEnd", 15, 0).tag = "Finish";
+        }
+
+        /// <summary>
+        /// What every level has: its camera, controller, popups, the player and the ground.
+        /// </summary>
+        private static void BuildLevel<T>() where T : CameraController, new()
+        {
+            var skin = new GUISkin();
+            GameCamera<T>();
+            var level = Make("LevelController").AddComponent<LevelController>();
+            level.MusicPlayer = MusicPlayer();
+            level.Music = new AudioClip { name = "LevelTheme" };
+            level.PauseImage = new Texture { name = "Pause" };
+            var pause = Popup<PausePopup>("PausePopup", skin);
+            pause.ImgBtnRestart = new Texture { name = "Restart" };
+            pause.ImgBtnMenu = new Texture { name = "Menu" };
+            pause.ImgBtnContinue = new Texture { name = "Continue" };
+            level.PausePopup = pause.gameObject;
+            level.AchievementPopup = Popup<AchievementPopup>("AchievementPopup", skin).gameObject;
+
+            var player = Make("Player");
+            player.tag = "Player";
+            player.AddComponent<SpriteRenderer>();
+            player.AddComponent<BoxCollider2D>();
+            player.AddComponent<Rigidbody2D>();
+            player.AddComponent<PlayerBehaviour>();
+            Make("Ground", 0, -1).AddComponent<BoxCollider2D>().size = new Vector2(40, 1);
+        }
+
+        /// <summary>
+        /// The arcade: gears up the shaft and a saw rising from below.
+        /// </summary>
+        private static void BuildArcade()
+        {
+            BuildLevel<ArcadeCameraController>();
+            var saw = Trigger("DeathSaw", 0, -8);
+            saw.layer = LayerMask.NameToLayer("Deadly");
+            saw.AddComponent<ArcadeDeathSawBehaviour>().Speed = 150;
+            for (int gear = 1; gear <= 3; gear++)
+                Trigger("Gear" + gear, gear % 2 * 4 - 2, gear * 4).tag = "Gear";
+        }
+
+        private static GameObject Trigger(string name, float x, float y)
+        {
+            var go = Make(name, x, y);
+            go.AddComponent<SpriteRenderer>();
+            go.AddComponent<BoxCollider2D>();
+            return go;
+        }
+
+        /// <summary>
         /// The world offer: its presentation, confirmation, result and pending views, each a child
         /// with the UI texts the popup fills.
         /// </summary>
@@ -198,7 +288,7 @@ namespace Host
             return button;
         }
 
-        private static void GameCamera<T>() where T : CameraController, new()
+        private static GameObject GameCamera<T>() where T : CameraController, new()
         {
             var go = Make("GameCamera");
             go.transform.position = new Vector3(0, 0, -10);
@@ -210,6 +300,7 @@ namespace Host
             controller.FadedInOnAwake = true;
             controller.Zoom = 10;
             Make("BackgroundCamera", 0, 0, go).AddComponent<Camera>();
+            return go;
         }
 
         private static GameObject MusicPlayer()

@@ -207,13 +207,12 @@ namespace UnityEngine
 
         public T GetComponent<T>() where T : class
         {
-            foreach (var component in components)
-            {
-                var match = component as T;
-                if (match != null)
-                    return match;
-            }
-            return null;
+            return components.OfType<T>().FirstOrDefault();
+        }
+
+        public T[] GetComponents<T>() where T : class
+        {
+            return components.OfType<T>().ToArray();
         }
 
         public T GetComponentInChildren<T>() where T : class
