@@ -144,7 +144,8 @@ namespace Host
                 + (go.GetComponent<SpriteRenderer>() != null && go.GetComponent<SpriteRenderer>().color.a < 1 ? " (faded)" : ""))));
             var sprites = inView.Where(go => !buttons.Contains(go)).Select(go => go.GetComponent<SpriteRenderer>())
                 .Where(r => r != null && r.enabled && r.sprite != null);
-            output.WriteLine("  sprites: " + string.Join(", ", sprites.Select(r => r.sprite.name + (r.color.a < 1 ? " (faded)" : ""))));
+            if (sprites.Any())
+                output.WriteLine("  sprites: " + string.Join(", ", sprites.Select(r => r.sprite.name + (r.color.a < 1 ? " (faded)" : ""))));
             foreach (var text in Object.FindObjectsOfType<Text>().Where(t => !string.IsNullOrEmpty(t.text)))
                 output.WriteLine("  ui " + text.name + ": " + text.text);
             foreach (var image in Object.FindObjectsOfType<Image>().Where(i => i.sprite != null))

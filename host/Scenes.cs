@@ -169,7 +169,7 @@ namespace Host
         /// </summary>
         private static void BuildPlainLevel()
         {
-            BuildLevel<CameraController>();
+            BuildLevel<CameraController, LevelController>();
             Trigger("Gear", 6, 2).tag = "Gear";
             Trigger("Saw", 10, 0).layer = LayerMask.NameToLayer("Deadly");
             Trigger("LevelEnd", 15, 0).tag = "Finish";
@@ -178,11 +178,11 @@ namespace Host
         /// <summary>
         /// What every level has: its camera, controller, popups, the player and the ground.
         /// </summary>
-        private static void BuildLevel<T>() where T : CameraController, new()
+        public static void BuildLevel<TCamera, TLevel>() where TCamera : CameraController, new() where TLevel : LevelController, new()
         {
             var skin = new GUISkin();
-            GameCamera<T>();
-            var level = Make("LevelController").AddComponent<LevelController>();
+            GameCamera<TCamera>();
+            var level = Make("LevelController").AddComponent<TLevel>();
             level.MusicPlayer = MusicPlayer();
             level.Music = new AudioClip { name = "LevelTheme" };
             level.PauseImage = new Texture { name = "Pause" };
@@ -207,7 +207,7 @@ namespace Host
         /// </summary>
         private static void BuildArcade()
         {
-            BuildLevel<ArcadeCameraController>();
+            BuildLevel<ArcadeCameraController, LevelController>();
             var saw = Trigger("DeathSaw", 0, -8);
             saw.layer = LayerMask.NameToLayer("Deadly");
             saw.AddComponent<ArcadeDeathSawBehaviour>().Speed = 150;
@@ -218,7 +218,7 @@ namespace Host
         private static GameObject Trigger(string name, float x, float y)
         {
             var go = Make(name, x, y);
-            go.AddComponent<SpriteRenderer>();
+            go.AddComponent<SpriteRenderer>().sprite = new Sprite { name = name };
             go.AddComponent<BoxCollider2D>();
             return go;
         }
