@@ -19,10 +19,13 @@ namespace Host
             WindowsGate.NotifyPurchase += product =>
             {
                 output.WriteLine("purchase asked: " + product);
-                bool success;
-                WindowsGate.RaiseNotifyPurchaseRequest(WindowsStore.RequestPurchase(product), out success);
-                if (success)
-                    WindowsGate.RaiseNotifyPurchaseComplete(WindowsStore.CompletePurchase(product));
+                WindowsStore.Purchase(product, code =>
+                {
+                    bool success;
+                    WindowsGate.RaiseNotifyPurchaseRequest(code, out success);
+                    output.WriteLine("purchase " + (success ? "paid: " : "not paid: ") + product);
+                    return success;
+                }, WindowsGate.RaiseNotifyPurchaseComplete);
             };
         }
     }

@@ -16,6 +16,7 @@ namespace Tests
             SaveData.AchievementCollected(Achievement.Explorer);
             StartMenu();
             Click("Btn_Achievements");
+            Engine.Frame();
             Settle();
 
             var buttons = Object.FindObjectsOfType<AchievementButtonBehaviour>();

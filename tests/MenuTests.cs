@@ -38,6 +38,7 @@ namespace Tests
             Click("Btn_Back_Options");
             Settle();
             Click("Btn_Achievements");
+            Engine.Frame();
             Settle();
             Assert.Equal(new Vector3(25, 0, -10), CameraPosition);
             Engine.PressKey("escape");

@@ -38,6 +38,7 @@ namespace GoogleMobileAds.Api
         internal static void Reset()
         {
             _fills = false;
+            BannerView.Created.Clear();
             InterstitialAd.Created.Clear();
         }
 
@@ -68,7 +69,13 @@ namespace GoogleMobileAds.Api
     {
         public BannerView(string adUnitId, AdSize adSize, AdPosition position)
         {
+            Created.Add(this);
         }
+
+        /// <summary>
+        /// Stand-in only: every banner made, in order.
+        /// </summary>
+        public static readonly List<BannerView> Created = new List<BannerView>();
 
         public event EventHandler<EventArgs> AdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> AdFailedToLoad;

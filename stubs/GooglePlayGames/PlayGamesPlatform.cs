@@ -1,6 +1,6 @@
 // Stand-in for the Google Play Games plug-in (GooglePlayGames.PlayGamesPlatform, BasicApi.Achievement),
-// with no network: sign-in answers no unless a test's own call lets it succeed, and the signed-in
-// player's reported progress and scores are remembered as the service would keep them.
+// with no network: sign-in answers no, on the next frame, unless a test's own call lets it succeed;
+// the signed-in player's reported progress and scores are remembered as the service would keep them.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -90,6 +90,11 @@ namespace GooglePlayGames
             return new BasicApi.Achievement { Id = achievementId, IsUnlocked = progress >= 100 };
         }
 
+        public void SignOut()
+        {
+            _user.authenticated = false;
+        }
+
         public void ShowLeaderboardUI(string leaderboardId)
         {
             _shownLeaderboards.Add(leaderboardId);
@@ -104,12 +109,18 @@ namespace GooglePlayGames
 
         private class LocalUser : ILocalUser
         {
-            public bool authenticated { get; private set; }
+            public bool authenticated { get; set; }
 
+            /// <summary>
+            /// Answers on the next frame, as the service answers later.
+            /// </summary>
             public void Authenticate(Action<bool> callback)
             {
-                authenticated = _signInSucceeds;
-                callback(authenticated);
+                Engine.Later(() =>
+                {
+                    authenticated = _signInSucceeds;
+                    callback(authenticated);
+                });
             }
         }
     }

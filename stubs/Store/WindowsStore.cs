@@ -1,6 +1,9 @@
 // Stand-in for the platform store behind WindowsGate, which the host program asks to take a
 // purchase. No payment can be made here: every purchase comes back unpaid, unless a test's own call
 // answers paid.
+using System;
+using UnityEngine;
+
 namespace Store
 {
     public static class WindowsStore
@@ -8,8 +11,8 @@ namespace Store
         /// <summary>
         /// The code a purchase answers with when it is paid; any other is a failure.
         /// </summary>
-        public const int Paid = 0;
-        public const int Unpaid = 1;
+        private const int Paid = 0;
+        private const int Unpaid = 1;
 
         private static bool _pays;
         private static bool _completes;
@@ -24,19 +27,16 @@ namespace Store
         }
 
         /// <summary>
-        /// Answers the purchase request for a product.
+        /// Takes a purchase and answers half a second later, as a store dialog would: the request
+        /// is answered with its code, and a request that succeeds is then completed.
         /// </summary>
-        public static int RequestPurchase(string product)
+        public static void Purchase(string product, Func<int, bool> answerRequest, Action<int> complete)
         {
-            return _pays ? Paid : Unpaid;
-        }
-
-        /// <summary>
-        /// Answers whether the paid purchase went through to the end.
-        /// </summary>
-        public static int CompletePurchase(string product)
-        {
-            return _pays && _completes ? Paid : Unpaid;
+            Engine.Later(() =>
+            {
+                if (answerRequest(_pays ? Paid : Unpaid))
+                    complete(_pays && _completes ? Paid : Unpaid);
+            }, 0.5f);
         }
 
         internal static void Reset()

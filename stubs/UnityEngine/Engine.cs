@@ -15,10 +15,11 @@ namespace UnityEngine
         private static readonly HashSet<GameObject> Kept = new HashSet<GameObject>();
         private static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
         private static readonly List<KeyValuePair<Object, float>> Doomed = new List<KeyValuePair<Object, float>>();
-        private static readonly List<Action> Pending = new List<Action>();
+        private static readonly List<KeyValuePair<Action, float>> Pending = new List<KeyValuePair<Action, float>>();
         private static readonly Dictionary<Tuple<Type, string>, MethodInfo> Messages = new Dictionary<Tuple<Type, string>, MethodInfo>();
         private static bool _loading;
         private static string _nextScene;
+        private static float _clock;
 
         /// <summary>
         /// Unscaled seconds one frame lasts.
@@ -52,6 +53,8 @@ namespace UnityEngine
         /// </summary>
         public static void Reset()
         {
+            foreach (var root in Roots)
+                MarkDestroyed(root);
             Roots.Clear();
             Kept.Clear();
             Scenes.Clear();
@@ -59,6 +62,7 @@ namespace UnityEngine
             Pending.Clear();
             _nextScene = null;
             _loading = false;
+            _clock = 0;
             OpenedUrls.Clear();
             QuitRequested = false;
             FrameTime = 0.02f;
@@ -134,16 +138,18 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// One frame: Start for new scripts, FixedUpdate, Update, OnGUI, due destroys, then a
-        /// pending scene load.
+        /// One frame: answers due from outside services, Start for new scripts, FixedUpdate, Update,
+        /// OnGUI, due destroys, then a pending scene load.
         /// </summary>
         public static void Frame()
         {
             Time.Advance(FrameTime);
-            var pending = Pending.ToList();
-            Pending.Clear();
-            foreach (var action in pending)
-                action();
+            _clock += FrameTime;
+            foreach (var due in Pending.Where(p => p.Value <= _clock + 0.0001f).ToList())
+            {
+                Pending.Remove(due);
+                due.Key();
+            }
 
             var scripts = ActiveObjects().SelectMany(go => go.components.OfType<MonoBehaviour>()).ToList();
             foreach (var script in scripts)
@@ -225,9 +231,13 @@ namespace UnityEngine
                 Call(script, message, args);
         }
 
-        internal static void Later(Action action)
+        /// <summary>
+        /// Runs the action at the start of the frame when the unscaled delay has passed, the next
+        /// frame at the earliest.
+        /// </summary>
+        internal static void Later(Action action, float delay = 0)
         {
-            Pending.Add(action);
+            Pending.Add(new KeyValuePair<Action, float>(action, _clock + Math.Max(delay, FrameTime)));
         }
 
         internal static void AddRoot(GameObject go)
