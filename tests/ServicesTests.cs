@@ -132,6 +132,34 @@ namespace Tests
         }
 
         [Fact]
+        public void EachPopupTakesOnlyTheAnswerToItsOwnPurchase()
+        {
+            var bundle = OfferWorld("Btn_Hardcore");
+            bundle.OnBuyButtonClick();
+            bundle.OnConfirmationContinue();
+            Engine.Wait(0.5f);
+            bundle.OnResultDialogClose();
+            Escape();
+
+            WindowsStore.AnswerPaid();
+            Click("Btn_Buy10");
+            Engine.Frame();
+            Gui("Buy");
+            Engine.Wait(0.5f);
+            Assert.False(SaveData.IsWorldUnlocked(World.HardCore));
+            Assert.Equal(10, SaveData.GetCurrentGears());
+            Gui("Close");
+
+            WindowsStore.AnswerPaid(completes: false);
+            Click("Btn_Blueprint");
+            bundle.OnBuyButtonClick();
+            bundle.OnConfirmationContinue();
+            Engine.Wait(0.5f);
+            Assert.True(SaveData.IsWorldUnlocked(World.Blueprint));
+            Assert.Equal(10, SaveData.GetCurrentGears());
+        }
+
+        [Fact]
         public void AndroidOffersWorldsForGearsOnlyAndTracksTheUnlock()
         {
             Engine.Platform = RuntimePlatform.Android;

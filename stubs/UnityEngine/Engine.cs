@@ -24,7 +24,7 @@ namespace UnityEngine
         /// <summary>
         /// Unscaled seconds one frame lasts.
         /// </summary>
-        public static float FrameTime = 0.02f;
+        public const float FrameTime = 0.02f;
 
         public static readonly List<string> OpenedUrls = new List<string>();
 
@@ -65,10 +65,8 @@ namespace UnityEngine
             _clock = 0;
             OpenedUrls.Clear();
             QuitRequested = false;
-            FrameTime = 0.02f;
             Time.Reset();
-            Screen.width = 1024;
-            Screen.height = 768;
+            SetScreen(1024, 768);
             Application.Reset();
             Input.Reset();
             GUI.Reset();

@@ -147,8 +147,6 @@ namespace UnityEngine
         internal bool isAsset;
         private string _name;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name) : this(name, null) { }
 
         internal GameObject(string name, GameObject parent)

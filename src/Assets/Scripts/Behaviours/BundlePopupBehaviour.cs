@@ -201,6 +201,7 @@ namespace Assets.Scripts.Behaviours
         /// </summary>
         private void WindowsGateOnNotifyPurchaseRequest(int code, out bool success)
         {
+            WindowsGate.NotifyPurchaseRequest -= WindowsGateOnNotifyPurchaseRequest;
             if (code == 0)
             {
                 try

@@ -84,6 +84,7 @@ namespace Assets.Scripts.Menu
         /// </summary>
         private void WindowsGateOnNotifyPurchaseRequest(int code, out bool success)
         {
+            WindowsGate.NotifyPurchaseRequest -= WindowsGateOnNotifyPurchaseRequest;
             if (code == 0)
             {
                 try
@@ -109,6 +110,7 @@ namespace Assets.Scripts.Menu
 
         private void WindowsGateOnNotifyPurchaseCompleted(int code)
         {
+            WindowsGate.NotifyPurchaseCompleted -= WindowsGateOnNotifyPurchaseCompleted;
             if (code == 0)
             {
                 _state = 2;
