@@ -136,16 +136,15 @@ namespace Host
 
             var inView = Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Where(InView).ToList();
             var buttons = inView.Where(Clickable).ToList();
-            var texts = inView.Where(go => go.GetComponent<TextMesh>() != null && !buttons.Contains(go) && !buttons.Contains(go.transform.parent == null ? null : go.transform.parent.gameObject))
-                .Select(go => go.GetComponent<TextMesh>().text).Where(text => !string.IsNullOrEmpty(text));
-            output.WriteLine("  texts: " + string.Join(" | ", texts));
-            output.WriteLine("  buttons: " + string.Join(", ", buttons.Select(go =>
-                (go.name.EndsWith("(Clone)") ? Shown(go) : Shown(go) == null || Shown(go) == go.name ? go.name : go.name + " \"" + Shown(go) + "\"")
-                + (go.GetComponent<SpriteRenderer>() != null && go.GetComponent<SpriteRenderer>().color.a < 1 ? " (faded)" : ""))));
+            // A button's own caption is shown with the button.
+            var texts = inView.Where(go => !buttons.Contains(go) && (go.transform.parent == null || !buttons.Contains(go.transform.parent.gameObject)))
+                .Select(go => go.GetComponent<TextMesh>()).Where(mesh => mesh != null && !string.IsNullOrEmpty(mesh.text));
+            output.WriteLine("  texts: " + string.Join(" | ", texts.Select(mesh => mesh.text)));
+            output.WriteLine("  buttons: " + string.Join(", ", buttons.Select(ButtonLabel)));
             var sprites = inView.Where(go => !buttons.Contains(go)).Select(go => go.GetComponent<SpriteRenderer>())
                 .Where(r => r != null && r.enabled && r.sprite != null);
             if (sprites.Any())
-                output.WriteLine("  sprites: " + string.Join(", ", sprites.Select(r => r.sprite.name + (r.color.a < 1 ? " (faded)" : ""))));
+                output.WriteLine("  sprites: " + string.Join(", ", sprites.Select(r => r.sprite.name + Faded(r))));
             foreach (var text in Object.FindObjectsOfType<Text>().Where(t => !string.IsNullOrEmpty(t.text)))
                 output.WriteLine("  ui " + text.name + ": " + text.text);
             foreach (var image in Object.FindObjectsOfType<Image>().Where(i => i.sprite != null))
@@ -161,6 +160,22 @@ namespace Host
             foreach (var url in Engine.OpenedUrls.Skip(_urlsShown))
                 output.WriteLine("  opened " + url);
             _urlsShown = Engine.OpenedUrls.Count;
+        }
+
+        /// <summary>
+        /// What a button is clicked by: its name, with what it shows; a copy made by the game only
+        /// by what it shows.
+        /// </summary>
+        private static string ButtonLabel(GameObject go)
+        {
+            var shown = Shown(go);
+            var label = go.name.EndsWith("(Clone)") ? shown : shown == null || shown == go.name ? go.name : go.name + " \"" + shown + "\"";
+            return label + Faded(go.GetComponent<SpriteRenderer>());
+        }
+
+        private static string Faded(SpriteRenderer renderer)
+        {
+            return renderer != null && renderer.color.a < 1 ? " (faded)" : "";
         }
 
         /// <summary>
