@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -21,6 +22,17 @@ namespace Host
         /// Seconds of frames run after a command.
         /// </summary>
         private const float CommandTime = 0.1f;
+
+        /// <summary>
+        /// The player's contacts: the message each command sends to both sides.
+        /// </summary>
+        private static readonly Dictionary<string, string> Contacts = new Dictionary<string, string>
+        {
+            { "touch", "OnTriggerEnter2D" },
+            { "leave", "OnTriggerExit2D" },
+            { "land", "OnCollisionEnter2D" },
+            { "fall", "OnCollisionExit2D" }
+        };
 
         private static int _urlsShown;
 
@@ -82,25 +94,17 @@ namespace Host
                 case "jump":
                     Engine.PressButton("Jump");
                     break;
-                case "touch":
-                    Engine.Contact(PlayerBehaviour.Player.gameObject, Find(argument), "OnTriggerEnter2D");
-                    break;
-                case "leave":
-                    Engine.Contact(PlayerBehaviour.Player.gameObject, Find(argument), "OnTriggerExit2D");
-                    break;
-                case "land":
-                    Engine.Contact(PlayerBehaviour.Player.gameObject, Find(argument), "OnCollisionEnter2D");
-                    break;
-                case "fall":
-                    Engine.Contact(PlayerBehaviour.Player.gameObject, Find(argument), "OnCollisionExit2D");
-                    break;
                 case "wait":
                     Engine.Wait(float.Parse(argument, CultureInfo.InvariantCulture));
                     return;
                 case "show":
                     return;
                 default:
-                    throw new ArgumentException("unknown command '" + parts[0] + "'");
+                    string message;
+                    if (!Contacts.TryGetValue(parts[0], out message))
+                        throw new ArgumentException("unknown command '" + parts[0] + "'");
+                    Engine.Contact(PlayerBehaviour.Player.gameObject, Find(argument), message);
+                    break;
             }
             Engine.Wait(CommandTime);
         }
