@@ -43,9 +43,7 @@ namespace Tests
         public void AShorterRunKeepsTheEarlierBestHeight()
         {
             SaveData.SetArcadeHeight(300);
-            GameGlobals.CurrentWorld = World.Arcade;
-            Engine.LoadScene("Arcade");
-            Engine.Frame();
+            LoadScene("Arcade", World.Arcade);
 
             PlayerBehaviour.Player.transform.position = new Vector3(0, 120, 0);
             Engine.Frame();

@@ -118,9 +118,7 @@ namespace Tests
         [Fact]
         public void ArcadeCameraKeepsToTheMiddleAndMovesOnlyUpAndDown()
         {
-            GameGlobals.CurrentWorld = World.Arcade;
-            Engine.LoadScene("Arcade");
-            Engine.Frame();
+            LoadScene("Arcade", World.Arcade);
 
             PlayerBehaviour.Player.transform.position = new Vector3(3, 12, 0);
             Engine.Wait(2);

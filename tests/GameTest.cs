@@ -40,6 +40,17 @@ namespace Tests
         }
 
         /// <summary>
+        /// Loads a scene for that world and level, as the menu chose them, and runs its first frame.
+        /// </summary>
+        protected static void LoadScene(string scene, World world, int level = 0)
+        {
+            GameGlobals.CurrentWorld = world;
+            GameGlobals.CurrentLevel = level;
+            Engine.LoadScene(scene);
+            Engine.Frame();
+        }
+
+        /// <summary>
         /// Loads the menu and lets it fade in.
         /// </summary>
         protected static void StartMenu()

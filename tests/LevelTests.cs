@@ -13,10 +13,7 @@ namespace Tests
     {
         private static void Play(World world, int level)
         {
-            GameGlobals.CurrentWorld = world;
-            GameGlobals.CurrentLevel = level;
-            Engine.LoadScene(world + "_" + (level + 1));
-            Engine.Frame();
+            LoadScene(world + "_" + (level + 1), world, level);
         }
 
         [Fact]

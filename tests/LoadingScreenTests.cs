@@ -15,11 +15,7 @@ namespace Tests
         [Fact]
         public void LabelsTheLevelShowsItsTrapsThenLoadsIt()
         {
-            GameGlobals.CurrentWorld = World.Core;
-            GameGlobals.CurrentLevel = 2;
-
-            Engine.LoadScene("LoadingScreen");
-            Engine.Frame();
+            LoadScene("LoadingScreen", World.Core, 2);
 
             Assert.Equal("Level 3/20", Text("LevelLabel"));
             var icons = Icons();
@@ -37,11 +33,7 @@ namespace Tests
         [Fact]
         public void BlueprintTakesItsOwnLook()
         {
-            GameGlobals.CurrentWorld = World.Blueprint;
-            GameGlobals.CurrentLevel = 19;
-
-            Engine.LoadScene("LoadingScreen");
-            Engine.Frame();
+            LoadScene("LoadingScreen", World.Blueprint, 19);
 
             Assert.Equal("Level 20/20", Text("LevelLabel"));
             Assert.Equal(Color.white, GameObject.Find("LevelLabel").GetComponent<TextMesh>().color);
