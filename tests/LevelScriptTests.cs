@@ -224,6 +224,7 @@ namespace Tests
             Level(typeof(PuzzleLevel5Controller), null, "Gate", "DeathCircle1", "DeathCircle2");
             var player = PlayerBehaviour.Player;
             var body = player.GetComponent<Rigidbody2D>();
+            Traps.Touch("Ground", "OnCollisionEnter2D");
             Traps.Touch("Ground", "OnCollisionExit2D");
 
             Press("BtnRotate");
@@ -243,6 +244,21 @@ namespace Tests
             Assert.True(IsActive("Gate"));
             Assert.False(IsActive("DeathCircle1"));
             Assert.False(IsActive("DeathCircle2"));
+        }
+
+        [Fact]
+        public void PuzzleEightGravityButtonTurnsAGroundedPlayersJump()
+        {
+            Level(typeof(PuzzleLevel8Controller), "Region1", "MovingCircle1");
+            var body = PlayerBehaviour.Player.GetComponent<Rigidbody2D>();
+            Traps.Touch("Ground", "OnCollisionEnter2D");
+
+            Press("Btn1");
+            Engine.PressButton("Jump");
+            Engine.Frame();
+
+            Assert.Equal(-1, body.gravityScale);
+            Assert.Equal(-10, body.velocity.y);
         }
 
         [Fact]

@@ -136,6 +136,17 @@ namespace Tests
         }
 
         [Fact]
+        public void MusicTurnedOffStaysOffAtTheNextStart()
+        {
+            StartMenu();
+            Click("Btn_Music");
+            StartMenu();
+
+            Assert.False(GameObject.Find("MusicPlayer").GetComponent<AudioSource>().isPlaying);
+            Assert.Equal("Music: Off", Text("MusicButton"));
+        }
+
+        [Fact]
         public void MusicStillSwitchesAfterALevel()
         {
             StartMenu();
@@ -260,10 +271,18 @@ namespace Tests
             StartMenu();
 
             Click("Btn_Reset");
+            Engine.Frames(2);
 
             Assert.Equal(100, SaveData.GetCurrentGears());
             Assert.False(SaveData.IsWorldUnlocked(World.Puzzle));
             Assert.Equal(-1, SaveData.GetRating(World.Core, 0));
+            Assert.Equal("x100", Text("LabelCurrentGears"));
+            Assert.True(GameObject.Find("Btn_Puzzle").GetChildObject("Lock").GetComponent<SpriteRenderer>().enabled);
+
+            // The next start keeps what was earned after the Reset.
+            SaveData.SetRating(World.Core, 0, 2);
+            typeof(SaveData).TypeInitializer.Invoke(null, null);
+            Assert.Equal(2, SaveData.GetRating(World.Core, 0));
         }
     }
 }

@@ -34,8 +34,21 @@ namespace Tests
             Engine.Frame();
             Assert.Equal(new Vector2(-5, 3), Body.velocity);
 
-            Traps.Touch("Ground", "OnCollisionEnter2D");
             Traps.Touch("Ground", "OnCollisionExit2D");
+            Assert.True(player.IsInAir);
+        }
+
+        [Fact]
+        public void WalkingOntoTheNextGroundKeepsThePlayerStanding()
+        {
+            Traps.Level<LevelController>(() => Traps.Collider("Ground2"));
+            var player = PlayerBehaviour.Player;
+
+            Traps.Touch("Ground", "OnCollisionEnter2D");
+            Traps.Touch("Ground2", "OnCollisionEnter2D");
+            Traps.Touch("Ground", "OnCollisionExit2D");
+            Assert.False(player.IsInAir);
+            Traps.Touch("Ground2", "OnCollisionExit2D");
             Assert.True(player.IsInAir);
         }
 

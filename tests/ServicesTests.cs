@@ -129,6 +129,11 @@ namespace Tests
             Settle();
             Assert.Single(Object.FindObjectsOfType<LevelGridBehaviour>());
             Assert.Equal(0, SaveData.GetCurrentGears());
+
+            Escape();
+            Settle();
+            Click("Btn_Hardcore");
+            Assert.False(bundle.ResultPopup.activeSelf);
         }
 
         [Fact]
@@ -192,6 +197,7 @@ namespace Tests
 
             Assert.True(Social.localUser.authenticated);
             Assert.True(SaveData.IsAchievementCollected(Achievement.Shortcut));
+            Assert.Equal(2, SaveData.CompletedAchievements);
             Assert.True(platform.GetAchievement(GameGlobals.GetAchievementCode(Achievement.Explorer)).IsUnlocked);
             Assert.Empty(platform.Scores);
             var shortcut = Object.FindObjectsOfType<AchievementButtonBehaviour>().Single(b => b.Achievement == Achievement.Shortcut);

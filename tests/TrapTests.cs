@@ -186,7 +186,10 @@ namespace Tests
             Assert.True(expanded.IsActive);
             Engine.Wait(0.2f);
             Assert.False(expanded.IsActive);
-            Assert.Equal(State.Collapsing, expanded.CurrentState);
+            var spikes = expanded.gameObject.GetChildObject("Spikes");
+            Assert.Equal(State.Collapsed, expanded.CurrentState);
+            Assert.Equal(LayerMask.NameToLayer("Circles"), spikes.layer);
+            Assert.Equal(1, spikes.transform.localScale.x);
         }
 
         [Fact]

@@ -47,6 +47,7 @@ namespace Tests
             Assert.True(SaveData.IsWorldUnlocked(world));
             Assert.False(bundle.gameObject.activeSelf);
             Assert.False(GameObject.Find(worldButton).GetChildObject("Lock").GetComponent<SpriteRenderer>().enabled);
+            Assert.Equal(achievement == null ? 0 : 1, SaveData.CompletedAchievements);
             if (achievement != null)
             {
                 Engine.Frame();

@@ -11,7 +11,7 @@ namespace Assets.Scripts
         /// <summary>
         /// PlayerPrefs key names; changing them loses settings already saved.
         /// </summary>
-        protected static string ValIsMusicOn = "IsMusicOn";
+        public static string ValIsMusicOn = "IsMusicOn";
         protected static string ValIsSoundOn = "IsSoundOn";
         protected static string ValVolumne = "Volume";
         #region Tuners

@@ -41,7 +41,7 @@ namespace Assets.Scripts
         /// Writes a rating of -1 for every level of every World and 0 for every Achievement. The
         /// version key is set last and marks the seeding as done.
         /// </summary>
-        private static void CreateBaseSaveData()
+        public static void CreateBaseSaveData()
         {
             foreach (var world in Enum.GetValues(typeof(World)))
             {
@@ -173,12 +173,14 @@ namespace Assets.Scripts
         }
 
         /// <summary>
-        /// Does not call Save and does not change CompletedAchievements.
-        /// UpdateStatisticsAndAchievements does both after awarding.
+        /// A new achievement counts once in CompletedAchievements, which saves it.
         /// </summary>
         public static void AchievementCollected(Achievement achievement)
         {
+            if (IsAchievementCollected(achievement))
+                return;
             PlayerPrefs.SetInt(PLAY_PREF_ACHIVEMENT + achievement, 1);
+            CompletedAchievements++;
         }
 
         public static bool IsRated()
@@ -484,9 +486,7 @@ namespace Assets.Scripts
                 }
             }
 
-            // The counter grows only by this call's new awards. This Save also flushes the
-            // achievement flags and totals written above without saving.
-            CompletedAchievements += newAchievements.Count;
+            // Flushes the totals written above without saving.
             PlayerPrefs.Save();
 
             // Reported after saving, so listeners see the updated counts.

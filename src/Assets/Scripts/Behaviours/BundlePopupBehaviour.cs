@@ -92,6 +92,7 @@ namespace Assets.Scripts.Behaviours
             World = world;
             PresentationPopup.SetActive(true);
             ConfirmationPopup.SetActive(false);
+            ResultPopup.SetActive(false);
             CurrentStage = Stage.None;
 
             _cost = GameGlobals.GetWorldCost(World);

@@ -139,8 +139,8 @@ namespace Assets.Scripts.Behaviours
         }
 
         /// <summary>
-        /// Stops at once if collapsed; otherwise the circle finishes its current cycle and stops on
-        /// the next Collapsing or Collapsed switch.
+        /// Stops at once if collapsed; otherwise the circle finishes its current cycle and stops
+        /// once collapsed.
         /// </summary>
         public void TurnOff()
         {
@@ -191,12 +191,9 @@ namespace Assets.Scripts.Behaviours
                     _spikes.layer = LayerMask.NameToLayer("Deadly");
                     break;
                 case State.Collapsing:
-                    // A turned-off circle stays in Collapsing with IsActive false.
+                    // A turned-off circle stops here, collapsed and harmless.
                     if (_turnedOff)
-                    {
                         IsActive = false;
-                        return;
-                    }
                     _timer.Start(ChargeTime);
                     CurrentState = State.Collapsed;
                     _spikes.transform.localScale = defaultSpikeScale;

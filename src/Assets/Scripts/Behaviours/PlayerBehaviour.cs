@@ -15,7 +15,7 @@ namespace Assets.Scripts.Behaviours
         public float Speed = 5;
         public float JumpSpeed = 10;
         /// <summary>
-        /// Put on the rigidbody at every landing; a negative value turns gravity upside down.
+        /// Put on the rigidbody of a grounded player; a negative value turns gravity upside down.
         /// </summary>
         public float DefaultGravityScale = 1;
 
@@ -25,6 +25,7 @@ namespace Assets.Scripts.Behaviours
         protected JumpSpotBehaviour _jumpSpot;
         protected Vector2 _lastPosition;
         protected bool _isDead;
+        protected int _contacts;
 
         public bool IsInAir { get; protected set; }
 
@@ -37,6 +38,9 @@ namespace Assets.Scripts.Behaviours
 
         private void Update()
         {
+            if (!IsInAir && _jumpSpot == null)
+                _rigidbody.gravityScale = DefaultGravityScale;
+
             // A jump spot holds the player still until it drops them or they jump off.
             if (_jumpSpot == null)
             {
@@ -66,13 +70,18 @@ namespace Assets.Scripts.Behaviours
 
         private void OnCollisionEnter2D(Collision2D collision)
         {
+            _contacts++;
             IsInAir = false;
             _rigidbody.gravityScale = DefaultGravityScale;
         }
 
+        /// <summary>
+        /// In the air once no collider touches the player.
+        /// </summary>
         private void OnCollisionExit2D(Collision2D collision)
         {
-            IsInAir = true;
+            if (--_contacts == 0)
+                IsInAir = true;
         }
 
         private void OnTriggerEnter2D(Collider2D other)

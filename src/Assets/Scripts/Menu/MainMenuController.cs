@@ -564,14 +564,16 @@ namespace Assets.Scripts.Menu
                     break;
 
                 case "Reset":
-                    // Clears every saved preference, then relocks the three paid worlds and grants
-                    // 100 gears.
+                    // Clears every saved preference and seeds the base save data, then relocks the
+                    // three paid worlds, grants 100 gears and loads the menu again to show it.
                     PlayerPrefs.DeleteAll();
+                    SaveData.CreateBaseSaveData();
                     PlayerPrefs.SetInt(World.HardCore + "_Unlocked", 0);
                     PlayerPrefs.SetInt(World.Puzzle + "_Unlocked", 0);
                     PlayerPrefs.SetInt(World.Blueprint + "_Unlocked", 0);
                     SaveData.AddGears(100);
                     PlayerPrefs.Save();
+                    Application.LoadLevel("Menu");
                     break;
             }
         }

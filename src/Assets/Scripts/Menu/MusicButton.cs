@@ -3,9 +3,9 @@ using UnityEngine;
 namespace Assets.Scripts.Menu {
     public class MusicButton: ButtonController {
         /// <summary>
-        /// Kept apart from the main menu's music key; both control the same music.
+        /// The main menu's music key; both control the same music.
         /// </summary>
-        private const string stateKey = "MusicState";
+        private static readonly string stateKey = GameController.ValIsMusicOn;
 
         private static readonly string[] StateStr =
         {
