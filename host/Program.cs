@@ -39,14 +39,23 @@ namespace Host
         public static void Main()
         {
             Engine.PlayerPrefsFile = Path.Combine(AppContext.BaseDirectory, "PlayerPrefs.txt");
+            Play(Console.In, Console.Out);
+        }
+
+        /// <summary>
+        /// Plays the commands read from input up to quit, the game's own quit or the end of input;
+        /// as the game ends, PlayerPrefs are written.
+        /// </summary>
+        public static void Play(TextReader input, TextWriter output)
+        {
             Scenes.Register();
-            Wiring.Connect(Console.Out);
+            Wiring.Connect(output);
             Engine.LoadScene("Menu");
             Engine.Wait(1);
-            Show(Console.Out);
+            Show(output);
 
             string line;
-            while (!Engine.QuitRequested && (line = Console.ReadLine()) != null && line.Trim() != "quit")
+            while (!Engine.QuitRequested && (line = input.ReadLine()) != null && line.Trim() != "quit")
             {
                 try
                 {
@@ -54,17 +63,18 @@ namespace Host
                 }
                 catch (Exception e)
                 {
-                    Console.WriteLine("error: " + e.Message);
+                    output.WriteLine("error: " + e.Message);
                 }
-                Show(Console.Out);
+                Show(output);
             }
             if (Engine.QuitRequested)
-                Console.WriteLine("the game quit");
+                output.WriteLine("the game quit");
+            PlayerPrefs.Save();
         }
 
         /// <summary>
         /// click NAME, send NAME METHOD, gui TEXT, key KEY, move -1|0|1, jump, touch|leave|land|fall
-        /// NAME, wait SECONDS, show.
+        /// NAME, place X Y, wait SECONDS, show.
         /// </summary>
         public static void Run(string command)
         {
@@ -93,6 +103,10 @@ namespace Host
                     break;
                 case "jump":
                     Engine.PressButton("Jump");
+                    break;
+                case "place":
+                    var xy = argument.Split(' ').Select(n => float.Parse(n, CultureInfo.InvariantCulture)).ToArray();
+                    PlayerBehaviour.Player.transform.position = new Vector3(xy[0], xy[1], 0);
                     break;
                 case "wait":
                     Engine.Wait(float.Parse(argument, CultureInfo.InvariantCulture));
@@ -139,7 +153,7 @@ namespace Host
             output.WriteLine(header);
 
             var inView = Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Where(InView).ToList();
-            var buttons = inView.Where(Clickable).ToList();
+            var buttons = inView.Where(Clickable).Where(go => go.GetComponent<SpriteRenderer>() == null || go.GetComponent<SpriteRenderer>().enabled).ToList();
             // A button's own caption is shown with the button.
             var texts = inView.Where(go => !buttons.Contains(go) && (go.transform.parent == null || !buttons.Contains(go.transform.parent.gameObject)))
                 .Select(go => go.GetComponent<TextMesh>()).Where(mesh => mesh != null && !string.IsNullOrEmpty(mesh.text));

@@ -249,12 +249,14 @@ namespace Tests
             Assert.False(SaveData.IsRated());
 
             rate.Show();
+            Engine.Frame();
             Gui("No");
             Gui("Yes");
             Assert.StartsWith("mailto:", Engine.OpenedUrls.Single());
             Assert.True(SaveData.IsRated());
 
             rate.Show();
+            Engine.Frame();
             Gui("Yes");
             Assert.Contains("Label: Rate us?", Engine.GuiLines);
             Gui("Yes");

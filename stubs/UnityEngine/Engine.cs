@@ -162,6 +162,7 @@ namespace UnityEngine
             RunAll(scripts, "Update");
             GUI.Lines.Clear();
             RunAll(scripts, "OnGUI");
+            GUI.PendingClick = null;
             Input.EndFrame();
 
             foreach (var doomed in Doomed.Where(d => d.Value <= Time.time).ToList())
@@ -198,9 +199,15 @@ namespace UnityEngine
         public static void SetAxis(string axis, float value) { Input.Axes[axis] = value; }
 
         /// <summary>
-        /// The next GUI.Button drawn with this text or texture name reports a click.
+        /// The next frame's GUI.Button with this text or texture name reports a click; a button the
+        /// last frame did not draw is refused.
         /// </summary>
-        public static void ClickGui(string text) { GUI.PendingClick = text; }
+        public static void ClickGui(string text)
+        {
+            if (!GUI.Lines.Contains("Button: " + text))
+                throw new ArgumentException("no GUI button '" + text + "' is drawn");
+            GUI.PendingClick = text;
+        }
 
         /// <summary>
         /// Calls a mouse, trigger or collision message on both objects, each given the other's
