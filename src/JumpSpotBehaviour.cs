@@ -39,8 +39,7 @@ public class JumpSpotBehaviour : MonoBehaviour
 
     private void Update()
     {
-        // _timer and _rechargeTimer are never assigned here, so they must be set before Update or
-        // Hold runs.
+        // Timer is a struct, so _timer and _rechargeTimer start stopped without being assigned.
         if (_rechargeTimer.IsStarted == true)
         {
             _rechargeTimer.Update();

@@ -83,7 +83,10 @@ namespace Tests
             Time.timeScale = 1;
             Engine.Wait(0.6f);
             Assert.Equal(8, View.orthographicSize);
+            camera.ZoomOverTime(10, 1);
+            Engine.Wait(0.5f);
             camera.ZoomOverTime(4, 0);
+            Engine.Wait(1);
             Assert.Equal(4, View.orthographicSize);
 
             camera.Rotate(90, 180);

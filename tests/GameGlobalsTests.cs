@@ -44,7 +44,7 @@ namespace Tests
         [Fact]
         public void WorldsHaveTitlesDescriptionsAndPrices()
         {
-            Assert.Equal("Cure", GameGlobals.GetWorldTitle(World.Core));
+            Assert.Equal("Core", GameGlobals.GetWorldTitle(World.Core));
             Assert.Equal("Mazes", GameGlobals.GetWorldTitle(World.Puzzle));
             Assert.Equal("Undefined", GameGlobals.GetWorldTitle(World.Arcade));
             Assert.Contains("Levels: 10", GameGlobals.GetWorldDescription(World.Puzzle));

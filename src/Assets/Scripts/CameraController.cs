@@ -204,7 +204,7 @@ namespace Assets.Scripts
         /// Moves the camera in the "destination" position with the specified speed
         /// </summary>
         /// <param name="destination">The destination position</param>
-        /// <param name="speed">Speed of moving. 1 - is max value (the fastest), 100 - is minimal</param>
+        /// <param name="speed">Speed of moving in hundredths of a unit a second, so a larger value is faster</param>
         public virtual void MoveTo(Vector2 destination, int speed)
         {
             // Depth is kept so moving never changes the zoom set by the z position.
@@ -266,8 +266,7 @@ namespace Assets.Scripts
             if (fadingOut)
             {
                 float offset = Time.unscaledDeltaTime*fadeSpeed;
-                // Alpha is clamped to 1, but the offset is still added after, so alpha can briefly
-                // read above 1.
+                // Alpha stops at 1 when the step would reach it.
                 if (fadeColor.a + offset >= 1)
                 {
                     fadeColor.a = 1;
@@ -275,8 +274,8 @@ namespace Assets.Scripts
                         FadeOutComplete(this);
                     fadingOut = false;
                 }
-
-                fadeColor.a += offset;
+                else
+                    fadeColor.a += offset;
             }
             else if (fadingIn)
             {
@@ -290,8 +289,8 @@ namespace Assets.Scripts
                     fadingIn = false;
                     drawFadeTexture = false;
                 }
-
-                fadeColor.a += offset;
+                else
+                    fadeColor.a += offset;
             }
 
             if (_rotating)
@@ -397,7 +396,10 @@ namespace Assets.Scripts
             _zoomingInc = _destinationZoom > _camera.orthographicSize;
             // Times under 0.01 s apply the zoom at once and avoid dividing by a near-zero time.
             if (time < 0.01)
+            {
                 _camera.orthographicSize = zoom;
+                _isZooming = false;
+            }
             else
             {
                 // Signed units per second; example: 5 to 3 over 2 s gives -1 per second.

@@ -466,7 +466,7 @@ namespace Assets.Scripts
             switch (world)
             {
                 case World.Core:
-                    return "Cure";
+                    return "Core";
                 case World.HardCore:
                     return "Hard core";
                 case World.Puzzle:

@@ -112,6 +112,7 @@ namespace Assets.Scripts.Behaviours
 
                 if (_currentGrid != null)
                 {
+                    _mainMenuController.OnCameStop -= _currentGrid.GetComponent<GridBehaviour>().OnCameraStop;
                     Destroy(_currentGrid);
                 }
             }
