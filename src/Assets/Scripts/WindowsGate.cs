@@ -23,7 +23,7 @@ namespace Assets.Scripts
 		public static void RaiseUpdateProgress(int completedLevels, int gears, int completedAchievements)
 		{
             if (UpdateProgress != null)
-			    UpdateProgress(completedLevels, 70, gears, completedAchievements, 18);
+			    UpdateProgress(completedLevels, GameGlobals.TotalLevels, gears, completedAchievements, GameGlobals.TotalAchievements);
         }
 
 		public static void RaiseNotifyRate()

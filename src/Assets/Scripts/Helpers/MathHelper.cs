@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 
 namespace Assets.Scripts.Helpers
 {
@@ -10,7 +11,7 @@ namespace Assets.Scripts.Helpers
         /// </summary>
         public static int PointToDegrees(float x, float y)
         {
-            float val = (float)Math.Atan2(y, x)*57.29578f;
+            float val = (float)Math.Atan2(y, x)*Mathf.Rad2Deg;
 
             if (val < 0)
             {
