@@ -236,8 +236,6 @@ namespace UnityEngine
         {
             this.x = x; this.y = y; this.width = width; this.height = height;
         }
-
-        public Rect(Rect source) : this(source.x, source.y, source.width, source.height) { }
     }
 
     public struct Bounds

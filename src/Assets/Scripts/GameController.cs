@@ -57,20 +57,20 @@ namespace Assets.Scripts
                 _musicSource = _spawnedMusicPlayer.GetComponent<AudioSource>();
             else
             {
-                _spawnedMusicPlayer = (GameObject)Instantiate(MusicPlayer);
+                _spawnedMusicPlayer = Instantiate(MusicPlayer);
                 _spawnedMusicPlayer.name = "MusicPlayer";
                 _musicSource = _spawnedMusicPlayer.GetComponent<AudioSource>();
                 _musicSource.clip = Music;
                 // The first run defaults to sound on at full volume.
                 if (!PlayerPrefs.HasKey(ValIsSoundOn))
                 {
-                    PlayerPrefs.SetInt(ValIsSoundOn, (1));
+                    PlayerPrefs.SetInt(ValIsSoundOn, 1);
                     PlayerPrefs.SetFloat(ValVolumne, 1);
                     PlayerPrefs.Save();
                 }
                 if (!PlayerPrefs.HasKey(ValIsMusicOn))
                 {
-                    PlayerPrefs.SetInt(ValIsMusicOn, (1));
+                    PlayerPrefs.SetInt(ValIsMusicOn, 1);
                 }
 
                 if (PlayerPrefs.GetInt(ValIsSoundOn) == 1)

@@ -55,7 +55,7 @@ namespace Assets.Scripts
                 GUI.skin.label.fontSize = 30;
                 GUI.Label(new Rect(220, 8, WindowWidth - 240, 40), _worldTitle);
                 GUI.skin.label.fontSize = currentSize;
-                GUI.DrawTexture(new Rect(new Rect(20, 20, 180, 180)), Image);
+                GUI.DrawTexture(new Rect(20, 20, 180, 180), Image);
                 
                 // The label reads the cost fresh, but the purchase spends _cost, which was cached
                 // in Show.
@@ -105,7 +105,7 @@ namespace Assets.Scripts
                 if (GUI.Button(new Rect(WindowWidth - 120, WindowHeight - 50, 100, 30), "Buy"))
                 {
                     // Passed to the main menu as a "Buy" click with no button attached.
-                    MainMenuController.InstanceMainMenu.RaiseButtonClicked("Buy", (ButtonController)null);
+                    MainMenuController.InstanceMainMenu.RaiseButtonClicked("Buy", null);
                     Close();
                 }
             }

@@ -70,7 +70,7 @@ namespace Assets.Scripts.Behaviours
 
                     Vector2 vector = new Vector2(width, height);
 
-                    _buttons[count] = (GameObject)Instantiate(Button);
+                    _buttons[count] = Instantiate(Button);
                     // The position is set after parenting, so it is a world position.
                     _buttons[count].transform.parent = transform;
 
@@ -78,7 +78,7 @@ namespace Assets.Scripts.Behaviours
 
                     // The button prefab needs a TextMesh child. Labels start at 1.
                     if (ShowNumbers)
-                        _buttons[count].gameObject.GetComponentInChildren<TextMesh>().text = (count + 1).ToString();
+                        _buttons[count].GetComponentInChildren<TextMesh>().text = (count + 1).ToString();
 
                     count++;
                 }
@@ -127,7 +127,7 @@ namespace Assets.Scripts.Behaviours
 
             // The child is a new GridBehaviour. Its layout fields are set here, after Instantiate
             // but before its Start runs, so its buttons use these values.
-            _currentGrid = (GameObject)Instantiate(ChildGrid);
+            _currentGrid = Instantiate(ChildGrid);
             _currentGrid.transform.parent = transform;
 
             _currentGrid.transform.position = new Vector2(transform.position.x + ChildGridOffset, transform.position.y);

@@ -35,13 +35,13 @@ namespace Assets.Scripts.Behaviours
         {
             if (_ratings[buttonNumber] == -1)
             {
-                GameObject button = (GameObject) Instantiate(LevelButton);
+                GameObject button = Instantiate(LevelButton);
                 button.GetComponent<LevelGridButtonBehaviuor>().Init(this, buttonNumber);
                 return button;
             }
             else
             {
-                GameObject button = (GameObject)Instantiate(LevelCompleteButton);
+                GameObject button = Instantiate(LevelCompleteButton);
                 button.GetComponent<LevelCompleteButtonBehaviuor>().Init(this, buttonNumber, _ratings[buttonNumber]);
                 return button;
             } 

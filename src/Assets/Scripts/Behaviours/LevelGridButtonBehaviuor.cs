@@ -26,7 +26,7 @@ namespace Assets.Scripts.Behaviours
             base.Click();
             
             // The feedback effect follows the button, expanding by 0.8 over 0.6 seconds.
-            LevelButtonFeedbackEffect feedbackEffect = ((GameObject) Instantiate(FeedbackEffect)).GetComponent<LevelButtonFeedbackEffect>();
+            LevelButtonFeedbackEffect feedbackEffect = Instantiate(FeedbackEffect).GetComponent<LevelButtonFeedbackEffect>();
             feedbackEffect.Target = gameObject;
             feedbackEffect.MaxScaleDiff = 0.8f;
             feedbackEffect.Duration = 0.6f;

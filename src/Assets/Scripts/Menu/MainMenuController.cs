@@ -110,10 +110,10 @@ namespace Assets.Scripts.Menu
                 }
                 else
                 {
-                    PlayerPrefs.SetFloat(GameController.ValVolumne, (float)value / 100f);
+                    PlayerPrefs.SetFloat(GameController.ValVolumne, value / 100f);
                     PlayerPrefs.SetInt(GameController.ValIsSoundOn, 1);
                     AudioListener.pause = false;
-                    AudioListener.volume = (float)value / 100f;
+                    AudioListener.volume = value / 100f;
                 }
             }
         }
