@@ -17,17 +17,13 @@ namespace Assets.Scripts.Levels.Blueprint
             {
                 // GameObject.Find returns null if the scene has no object by this name, and
                 // GetComponent then throws, so scene names must match.
-                GameObject obj2 = GameObject.Find("B_MovingCircle1");
-                var circle = obj2.GetComponent<MovingCircleBehaviour>();
-                circle.IsActive = true;
+                GameObject.Find("B_MovingCircle1").GetComponent<MovingCircleBehaviour>().IsActive = true;
 
             }
              else if (regionName == "ActivateSaw1")
              {
                  // The saw carries a MovingCircleBehaviour, just like the circles.
-                 GameObject obj2 = GameObject.Find("B_MovingSaw1");
-                 var saw = obj2.GetComponent<MovingCircleBehaviour>();
-                 saw.IsActive = true;
+                 GameObject.Find("B_MovingSaw1").GetComponent<MovingCircleBehaviour>().IsActive = true;
 
              }
         }

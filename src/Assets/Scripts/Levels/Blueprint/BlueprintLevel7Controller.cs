@@ -15,9 +15,7 @@ namespace Assets.Scripts.Levels.Blueprint
         {
             if (regionName == "Region1")
             {
-                GameObject obj2 = GameObject.Find("Tesla1");
-                var tesla = obj2.GetComponent<TeslaEmitterBehaviour>();
-                tesla.Activate();
+                GameObject.Find("Tesla1").GetComponent<TeslaEmitterBehaviour>().Activate();
 
             }
 

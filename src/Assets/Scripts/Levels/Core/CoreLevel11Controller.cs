@@ -12,24 +12,15 @@ namespace Assets.Scripts.Levels.Core
             // re-entering restarts nothing new.
             if (regionName == "ActivateSaw1")
             {
-                GameObject obj2 = GameObject.Find("Saw1");
-
-                var saw = obj2.GetComponent<MovingCircleBehaviour>();
-                saw.IsActive = true;
+                GameObject.Find("Saw1").GetComponent<MovingCircleBehaviour>().IsActive = true;
             }
             if (regionName == "ActivateSaw2")
             {
-                GameObject obj2 = GameObject.Find("Saw2");
-
-                var saw = obj2.GetComponent<MovingCircleBehaviour>();
-                saw.IsActive = true;
+                GameObject.Find("Saw2").GetComponent<MovingCircleBehaviour>().IsActive = true;
             }
             if (regionName == "ActivateSaw3")
             {
-                GameObject obj2 = GameObject.Find("Saw3");
-
-                var saw = obj2.GetComponent<MovingCircleBehaviour>();
-                saw.IsActive = true;
+                GameObject.Find("Saw3").GetComponent<MovingCircleBehaviour>().IsActive = true;
             }
         }
     }

@@ -8,14 +8,10 @@ namespace Assets.Scripts.Levels.Core
     {
         public override void HandleRegionEnter(string regionName, GameObject obj)
         {
-            // Entering the region turns on DeathCircle1; the variable is a death circle despite
-            // its name.
+            // Entering the region turns on DeathCircle1.
             if (regionName == "ActivateDeathCircle1")
             {
-                GameObject obj2 = GameObject.Find("DeathCircle1");
-
-                var saw = obj2.GetComponent<DeathCircleBehaviour>();
-                saw.IsActive = true;
+                GameObject.Find("DeathCircle1").GetComponent<DeathCircleBehaviour>().IsActive = true;
             }
         }
     }

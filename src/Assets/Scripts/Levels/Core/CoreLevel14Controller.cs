@@ -11,10 +11,7 @@ namespace Assets.Scripts.Levels.Core
             // Only ActivateSaw1 reacts; it starts Saw1.
             if (regionName == "ActivateSaw1")
             {
-                GameObject obj2 = GameObject.Find("Saw1");
-
-                var saw = obj2.GetComponent<MovingCircleBehaviour>();
-                saw.IsActive = true;
+                GameObject.Find("Saw1").GetComponent<MovingCircleBehaviour>().IsActive = true;
             }
         }
     }

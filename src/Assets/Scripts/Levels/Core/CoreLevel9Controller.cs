@@ -11,15 +11,9 @@ namespace Assets.Scripts.Levels.Core
             // One region starts both saws together, so they move in step.
             if (regionName == "ActivateSaw_1_2")
             {
-                GameObject obj2 = GameObject.Find("Saw1");
+                GameObject.Find("Saw1").GetComponent<MovingCircleBehaviour>().IsActive = true;
 
-                var saw = obj2.GetComponent<MovingCircleBehaviour>();
-                saw.IsActive = true;
-
-                GameObject obj3 = GameObject.Find("Saw2");
-
-                var saw2 = obj3.GetComponent<MovingCircleBehaviour>();
-                saw2.IsActive = true;
+                GameObject.Find("Saw2").GetComponent<MovingCircleBehaviour>().IsActive = true;
             }
         }
     }

@@ -24,10 +24,7 @@ namespace Assets.Scripts.Levels.Hardcore
         {
             if (regionName == "Region1")
             {
-                GameObject obj2 = GameObject.Find("DeathCircle1");
-
-                var dc = obj2.GetComponent<DeathCircleBehaviour>();
-                dc.IsActive = true;
+                GameObject.Find("DeathCircle1").GetComponent<DeathCircleBehaviour>().IsActive = true;
               
             }
         }

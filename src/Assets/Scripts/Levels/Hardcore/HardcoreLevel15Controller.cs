@@ -9,10 +9,8 @@ namespace Assets.Scripts.Levels.Hardcore
         {
             if (regionName == "Region1")
             {
-                GameObject obj2 = GameObject.Find("GameCamera");
-                CameraController cameraController = obj2.GetComponent<CameraController>();
                 // Zooms the camera to 10 over 2 seconds when the player reaches Region1.
-                cameraController.ZoomOverTime(10.0f, 2.0f);
+                GameObject.Find("GameCamera").GetComponent<CameraController>().ZoomOverTime(10.0f, 2.0f);
             }
 
         }

@@ -12,23 +12,14 @@ namespace Assets.Scripts.Levels.Hardcore
             // together.
             if (regionName == "ActivateMovingCircle1")
             {
-                GameObject obj2 = GameObject.Find("MovingCircle1");
-
-                var circle = obj2.GetComponent<MovingCircleBehaviour>();
-                circle.IsActive = true;
+                GameObject.Find("MovingCircle1").GetComponent<MovingCircleBehaviour>().IsActive = true;
             }
 
             if (regionName == "ActivateMovingcircles_2_3")
             {
-                GameObject obj2 = GameObject.Find("MovingCircle2");
+                GameObject.Find("MovingCircle2").GetComponent<MovingCircleBehaviour>().IsActive = true;
 
-                var circle = obj2.GetComponent<MovingCircleBehaviour>();
-                circle.IsActive = true;
-
-                GameObject obj3 = GameObject.Find("MovingCircle3");
-
-                var circle3 = obj3.GetComponent<MovingCircleBehaviour>();
-                circle3.IsActive = true;
+                GameObject.Find("MovingCircle3").GetComponent<MovingCircleBehaviour>().IsActive = true;
             }
         }
     }
