@@ -166,8 +166,8 @@ public class PuzzleLevel10Controller : LevelController
                 MovingCircleBehaviour.Activate("MovingSaw16"), 
                 MovingCircleBehaviour.Activate("MovingSaw17")
             };
-            var rub = MovingCircleBehaviour.Activate("MovingCircle4");
-            rub.ReachedDestination += (sender, args) =>
+            var circle4 = MovingCircleBehaviour.Activate("MovingCircle4");
+            circle4.ReachedDestination += (sender, args) =>
             {
                 foreach (var saw in saws)
                 {

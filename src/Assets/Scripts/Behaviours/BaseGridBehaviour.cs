@@ -26,7 +26,7 @@ namespace Assets.Scripts.Behaviours
             // Runs first so that subclasses have their data ready before CreateButton is called.
             Initialize();
             var rowNumber = 0;
-            var buttonNumber = 0;
+            var columnNumber = 0;
 
             var gridRectangle = Rectangle.CreateRectangle(GetComponent<Collider2D>().bounds.size.x,
                 GetComponent<Collider2D>().bounds.size.y, transform.position.x, transform.position.y);
@@ -36,7 +36,7 @@ namespace Assets.Scripts.Behaviours
                 // Positions are local, measured from the centre. For example, width 20,
                 // BorderSpacing 5.4, HSpacing 3 and column 2 give x = -10 + 5.4 + 6 + OffsetX =
                 // 1.4 + OffsetX.
-                var buttonX = -gridRectangle.Size.x/2 + BorderSpacing + buttonNumber*HSpacing + OffsetX;
+                var buttonX = -gridRectangle.Size.x/2 + BorderSpacing + columnNumber*HSpacing + OffsetX;
                 var buttonY = gridRectangle.Size.y/2 - BorderSpacing - rowNumber*VSpacing - OffsetY;
 
                 var buttonPosition = new Vector3(buttonX, buttonY, gameObject.transform.localPosition.z);
@@ -45,10 +45,10 @@ namespace Assets.Scripts.Behaviours
                 button.transform.parent = transform;
                 button.transform.localPosition = buttonPosition;
 
-                buttonNumber++;
-                if (buttonNumber >= ButtonsPerRow)
+                columnNumber++;
+                if (columnNumber >= ButtonsPerRow)
                 {
-                    buttonNumber = 0;
+                    columnNumber = 0;
                     rowNumber++;
                 }
             }

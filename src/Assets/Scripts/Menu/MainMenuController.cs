@@ -281,9 +281,9 @@ namespace Assets.Scripts.Menu
             _currentLevelsGrid = Instantiate(LevelsGrid);
             _currentLevelsGrid.transform.position = new Vector3(LevelsGridPosition.x, LevelsGridPosition.y, 0);
 
-            var gridBehay = _currentLevelsGrid.GetComponent<LevelGridBehaviour>();
-            gridBehay.ButtonsCount = GameGlobals.GetLevelCount(selectedWorld);
-            gridBehay.SelectedWorld = selectedWorld;
+            var gridBehaviour = _currentLevelsGrid.GetComponent<LevelGridBehaviour>();
+            gridBehaviour.ButtonsCount = GameGlobals.GetLevelCount(selectedWorld);
+            gridBehaviour.SelectedWorld = selectedWorld;
 
             // The camera overshoots one unit right of the grid position, then settles back to it.
             InstanceMainMenu.SwitchMenu(new Vector2(LevelsGridPosition.x, 16.8f), new Vector2(1, 0), 200, "LevelsGrid");
@@ -374,29 +374,29 @@ namespace Assets.Scripts.Menu
         /// </summary>
         private void SyncAchievements()
         {
-            var serverAchievements = GetUnlockedAchivementsCodes();
-            var serverScore = new List<Achievement>();
-            foreach (var serverAchivementCode in serverAchievements)
+            var serverAchievementCodes = GetUnlockedAchivementsCodes();
+            var serverAchievements = new List<Achievement>();
+            foreach (var serverAchivementCode in serverAchievementCodes)
             {
                 var ach = GameGlobals.GetAchievementByCode(serverAchivementCode);
                 if (ach != null)
                 {
-                    serverScore.Add(ach.Value);
+                    serverAchievements.Add(ach.Value);
                 }
             }
 
             var localAchivs = SaveData.GetAvailibleAchievements();
 
-            var greatServerAchievements = serverScore.Except(localAchivs);
-            var greatLocalAchievements = localAchivs.AsEnumerable().Except(serverScore);
+            var serverOnlyAchievements = serverAchievements.Except(localAchivs);
+            var localOnlyAchievements = localAchivs.AsEnumerable().Except(serverAchievements);
 
-            foreach (var achievement in greatServerAchievements)
+            foreach (var achievement in serverOnlyAchievements)
             {
                 SaveData.AchievementCollected(achievement);
                 _achievementsGridBehaviourInstance.EnableAchievementButton(achievement);
             }
 
-            foreach (var achievement in greatLocalAchievements)
+            foreach (var achievement in localOnlyAchievements)
             {
                 Social.ReportProgress(GameGlobals.GetAchievementCode(achievement), 100.0f, success => { });
             }
@@ -445,13 +445,11 @@ namespace Assets.Scripts.Menu
             switch (id)
             {
                 case "Play":
-                    var thisButtonPos = transform.position;
-                    InstanceMainMenu.SwitchMenu(new Vector2(thisButtonPos.x, 16.8f), new Vector2(0, 1), 200, id);
+                    InstanceMainMenu.SwitchMenu(new Vector2(transform.position.x, 16.8f), new Vector2(0, 1), 200, id);
                     break;
 
                 case "Options":
-                    thisButtonPos = transform.position;
-                    InstanceMainMenu.SwitchMenu(new Vector2(thisButtonPos.x, -11), new Vector2(0, -1), 200, id);
+                    InstanceMainMenu.SwitchMenu(new Vector2(transform.position.x, -11), new Vector2(0, -1), 200, id);
                     break;
 
                 case "Achievements":
@@ -521,8 +519,7 @@ namespace Assets.Scripts.Menu
                     break;
 
                 case "Buy":
-                    var thisBtnPos = transform.position;
-                    InstanceMainMenu.SwitchMenu(new Vector2(thisBtnPos.x, 26.5f), new Vector2(0, 1), 200, id);
+                    InstanceMainMenu.SwitchMenu(new Vector2(transform.position.x, 26.5f), new Vector2(0, 1), 200, id);
                     break;
 
                 case "Btn_Facebook":
