@@ -70,8 +70,7 @@ namespace Assets.Scripts.Behaviours
         {
             // Returns 0 when the achievement is not in the map, because the default pair has key
             // 0.
-            int i = Achievements.FirstOrDefault(x => x.Value == achievement).Key;
-            return i;
+            return Achievements.FirstOrDefault(x => x.Value == achievement).Key;
         }
 
         /// <summary>

@@ -79,7 +79,7 @@ namespace Assets.Scripts.Behaviours
                 CurrentState = IsDeadly ? State.Expanding : State.Collapsing;
                 _spikes.layer = IsDeadly 
                     ? LayerMask.NameToLayer("Deadly") 
-                    : _spikes.layer = LayerMask.NameToLayer("Circles");
+                    : LayerMask.NameToLayer("Circles");
                 SwitchNextState();
             }
             else
@@ -168,7 +168,7 @@ namespace Assets.Scripts.Behaviours
                     CurrentState = IsDeadly ? State.Expanding : State.Collapsing;   
                     _spikes.layer = IsDeadly
                         ? LayerMask.NameToLayer("Deadly")
-                        : _spikes.layer = LayerMask.NameToLayer("Circles");
+                        : LayerMask.NameToLayer("Circles");
                     SwitchNextState();
                     break;
                 case State.Expanding:
