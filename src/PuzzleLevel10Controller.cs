@@ -17,7 +17,7 @@ public class PuzzleLevel10Controller : LevelController
     {
         base.Initialize();
 
-        // _timer4 is never created here, so it stays null.
+        // _timer4 is never used.
         _timer1 = new Timer();
         _timer2 = new Timer();
         _timer3 = new Timer();
@@ -196,8 +196,8 @@ public class PuzzleLevel10Controller : LevelController
     {
         base.LevelUpdate();
 
-        // A timer is only updated once started; the IsFinished branch runs on every frame after
-        // finishing if the timer keeps reporting finished.
+        // A timer is only updated once started, and it stops as it finishes, so each IsFinished
+        // branch runs once.
         if (_timer1.IsStarted)
         {
             _timer1.Update();

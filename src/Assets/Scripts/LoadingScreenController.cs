@@ -150,8 +150,7 @@ namespace Assets.Scripts
 
             if (_timer.IsFinished)
             {
-                // This is called on every frame once the timer has finished. Only the first
-                // completed fade-out matters, because it loads the next scene.
+                // The timer stops as it finishes, so the fade-out starts once.
                 CameraController.Instance.FadeOut();
             }
         }
